@@ -211,10 +211,10 @@ namespace BediaNV
         #region Private Methods...
         private void Sleep(byte Seconds)
         {
-            System.Threading.Thread.Sleep(Seconds * 1000);
-            // The flag is set only after a full ten-second sleep, so NavHide fades the bar only if
-            // no update cleared it meanwhile.
+            // The flag is set before the ten-second sleep, so NavHide fades the bar only if no
+            // update cleared it meanwhile.
             mbCompleted = true;
+            System.Threading.Thread.Sleep(Seconds * 1000);
         }
 
         private void NavHide(object sender, RunWorkerCompletedEventArgs e)
