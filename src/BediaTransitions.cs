@@ -135,7 +135,7 @@ namespace BediaNV
                     Storyboard.SetTarget(animation, storyboardOptions.uiElement);
                     Storyboard.SetTargetProperty(animation, new PropertyPath(UIElement.OpacityProperty));
                     storyboard.Children.Add(animation);
-                    // AutoReverse from the options is never applied to this animation.
+                    animation.AutoReverse = storyboardOptions.AutoReverse;
                     storyboard.Begin();
                 }
             }
