@@ -52,6 +52,8 @@ namespace BediaNV
                 if (bubbledata.Name.Trim().Length > 0)
                 {
                     Bubble = VizBubbleGet(bubbledata.Name);
+                    // A name that no bubble on the canvas carries any more renders nothing.
+                    if (Bubble == null) return;
                 }
                 else
                 {
@@ -194,7 +196,7 @@ namespace BediaNV
         }
         /// <summary>
         /// Every child of Visualizations is cast to Ellipse, so any other element type on the
-        /// canvas throws here.
+        /// canvas throws here. Null is returned when no child carries the name.
         /// </summary>
         private Ellipse VizBubbleGet(string Name)
         {
@@ -202,9 +204,9 @@ namespace BediaNV
             for (short i = 0; i < Visualizations.Children.Count; i++)
             {
                 Ellipse = (Ellipse)VisualTreeHelper.GetChild(Visualizations, i);
-                if (Ellipse.Name == Name) break;
+                if (Ellipse.Name == Name) return Ellipse;
             }
-            return Ellipse;
+            return null;
         }
     }
 }
