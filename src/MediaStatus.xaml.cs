@@ -251,7 +251,7 @@ namespace BediaNV
         public void Dispose()
         {
             // After this call StartTimer makes a new worker.
-            workerSleep.Dispose();
+            workerSleep?.Dispose();
             workerSleep = null;
             GC.SuppressFinalize(this);
         }
