@@ -30,7 +30,6 @@ namespace BediaNV
                 Storyboard storyboardA = new Storyboard();
 
                 DoubleAnimation animation = new DoubleAnimation();
-                animation.Duration = new Duration();
                 // Starting from 1.0 rather than the current opacity makes a half-faded block jump
                 // to full before fading.
                 animation.From = 1.0;
@@ -49,13 +48,13 @@ namespace BediaNV
                     UITextBlock.Text = Text;
 
                     Storyboard storyboardB = new Storyboard();
-                    DoubleAnimation animationOut = new DoubleAnimation();
-                    animationOut.Duration = new Duration(TimeSpan.FromMilliseconds(500));
-                    animationOut.From = 0.0;
-                    animationOut.To = 1.0;
-                    Storyboard.SetTarget(animationOut, UITextBlock);
-                    Storyboard.SetTargetProperty(animationOut, new PropertyPath(TextBlock.OpacityProperty));
-                    storyboardB.Children.Add(animationOut);
+                    DoubleAnimation animationIn = new DoubleAnimation();
+                    animationIn.Duration = new Duration(TimeSpan.FromMilliseconds(500));
+                    animationIn.From = 0.0;
+                    animationIn.To = 1.0;
+                    Storyboard.SetTarget(animationIn, UITextBlock);
+                    Storyboard.SetTargetProperty(animationIn, new PropertyPath(TextBlock.OpacityProperty));
+                    storyboardB.Children.Add(animationIn);
                     // The fade-in runs another 500 ms, so the whole change takes about one second,
                     // e.g. 500 + 500 ms.
                     storyboardB.Begin();
