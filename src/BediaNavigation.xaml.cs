@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using System.Windows.Media.Animation;
 
 namespace BediaNV
 {
@@ -116,18 +117,18 @@ namespace BediaNV
         {
             try
             {
-                var Storyboard = new System.Windows.Media.Animation.Storyboard();
-                var Animation = new System.Windows.Media.Animation.DoubleAnimation();
-                Animation.Duration = new Duration(TimeSpan.FromMilliseconds(888));
+                var storyboard = new Storyboard();
+                var animation = new DoubleAnimation();
+                animation.Duration = new Duration(TimeSpan.FromMilliseconds(888));
                 // Starting from the current opacity avoids a jump if the control is already partly
                 // faded.
-                Animation.From = Opacity;
-                Animation.To = 0;
-                System.Windows.Media.Animation.Storyboard.SetTarget(Animation, this);
-                System.Windows.Media.Animation.Storyboard.SetTargetProperty(Animation, new PropertyPath(OpacityProperty));
+                animation.From = Opacity;
+                animation.To = 0;
+                Storyboard.SetTarget(animation, this);
+                Storyboard.SetTargetProperty(animation, new PropertyPath(OpacityProperty));
 
-                Storyboard.Children.Add(Animation);
-                Storyboard.Begin();
+                storyboard.Children.Add(animation);
+                storyboard.Begin();
             }
             catch (Exception)
             {
