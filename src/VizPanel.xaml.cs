@@ -45,7 +45,7 @@ namespace BediaNV
         {
             try
             {
-                System.Windows.Shapes.Ellipse Bubble = new Ellipse();
+                Ellipse Bubble = new Ellipse();
                 Storyboard StoryVizRender = new Storyboard();
                 // A named bubble is reused from the canvas, and an empty name creates a new one.
                 // Trim throws if Name is null.
@@ -84,9 +84,7 @@ namespace BediaNV
                         daWidth.AutoReverse = true;
                     }
                     Storyboard.SetTarget(daWidth, Bubble);
-                    // Window.WidthProperty is the inherited FrameworkElement property, so it
-                    // targets the Ellipse's Width.
-                    Storyboard.SetTargetProperty(daWidth, new PropertyPath(Window.WidthProperty));
+                    Storyboard.SetTargetProperty(daWidth, new PropertyPath(Ellipse.WidthProperty));
                     StoryVizRender.Children.Add(daWidth);
 
                     DoubleAnimation daHeight = new DoubleAnimation();
@@ -99,7 +97,7 @@ namespace BediaNV
                         daHeight.AutoReverse = true;
                     }
                     Storyboard.SetTarget(daHeight, Bubble);
-                    Storyboard.SetTargetProperty(daHeight, new PropertyPath(Window.HeightProperty));
+                    Storyboard.SetTargetProperty(daHeight, new PropertyPath(Ellipse.HeightProperty));
                     StoryVizRender.Children.Add(daHeight);
                 }
                 else
@@ -140,7 +138,7 @@ namespace BediaNV
                     daOpacity.From = bubbledata.OpacityStart;
                     daOpacity.To = bubbledata.OpacityEnd;
                     Storyboard.SetTarget(daOpacity, Bubble);
-                    Storyboard.SetTargetProperty(daOpacity, new PropertyPath(Window.OpacityProperty));
+                    Storyboard.SetTargetProperty(daOpacity, new PropertyPath(Ellipse.OpacityProperty));
                     StoryVizRender.Children.Add(daOpacity);
                 }
                 else Bubble.Opacity = bubbledata.OpacityStart;
@@ -200,7 +198,7 @@ namespace BediaNV
         /// </summary>
         private Ellipse VizBubbleGet(string Name)
         {
-            Ellipse Ellipse = new Ellipse();
+            Ellipse Ellipse;
             for (short i = 0; i < Visualizations.Children.Count; i++)
             {
                 Ellipse = (Ellipse)VisualTreeHelper.GetChild(Visualizations, i);
