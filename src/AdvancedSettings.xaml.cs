@@ -17,7 +17,7 @@ namespace BediaNV
             Mouse.OverrideCursor = Cursors.Arrow;
 
             // The calendar cannot move past today, which keeps the watch date no later than today.
-            dprWatchDate.DisplayDateEnd = DateTime.Now.AddDays(0);
+            dprWatchDate.DisplayDateEnd = DateTime.Now;
         }
 
         private void NumberValidationTextBox(object sender, TextCompositionEventArgs e)
