@@ -178,8 +178,8 @@ namespace BediaNV
                 {
                     if (workerSleep.IsBusy)
                     {
-                        // The running wait cannot be cut short, so clearing the flag makes NavHide
-                        // start a fresh wait instead of fading when it completes.
+                        // The running wait cannot be cut short, so clearing the flag makes
+                        // StatusHide start a fresh wait instead of fading when it completes.
                         mbCompleted = false;
                         workerSleep.CancelAsync();
                     }
@@ -195,7 +195,7 @@ namespace BediaNV
                     {
                         Sleep(10);
                     };
-                    workerSleep.RunWorkerCompleted += new RunWorkerCompletedEventHandler(NavHide);
+                    workerSleep.RunWorkerCompleted += new RunWorkerCompletedEventHandler(StatusHide);
                     workerSleep.WorkerReportsProgress = false;
                     workerSleep.WorkerSupportsCancellation = true;
                     workerSleep.RunWorkerAsync();
@@ -211,13 +211,13 @@ namespace BediaNV
         #region Private Methods...
         private void Sleep(byte Seconds)
         {
-            // The flag is set before the ten-second sleep, so NavHide fades the bar only if no
-            // update cleared it meanwhile.
+            // The flag is set before the ten-second sleep, so StatusHide fades the bar only if
+            // no update cleared it meanwhile.
             mbCompleted = true;
             System.Threading.Thread.Sleep(Seconds * 1000);
         }
 
-        private void NavHide(object sender, RunWorkerCompletedEventArgs e)
+        private void StatusHide(object sender, RunWorkerCompletedEventArgs e)
         {
             try
             {
